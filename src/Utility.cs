@@ -21,8 +21,6 @@ using Encore.Exception;
 using Encore.Utilities.DataContainers;
 using Encore.Utilities.Properties;
 
-using Microsoft.Practices.EnterpriseLibrary.Validation.Validators.Enums;
-
 namespace Encore.Utilities
 {
     public static class Utility
@@ -1777,7 +1775,7 @@ namespace Encore.Utilities
             string retval = string.Empty;
             try
             {
-                if (Validator.ValidateNHSNumber(nhsNumber) == ValidationResult.Success)
+                if (Validator.ValidateNHSNumber(nhsNumber) == Validator.NHSNumError.Valid_Number)
                 {
                     retval = nhsNumber;
                     // Dashes are inserted at 3 and then at 7, since the first insert shifts the
