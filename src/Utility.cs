@@ -179,9 +179,8 @@ namespace Encore.Utilities
                     returnValue = System.Convert.ToDouble(ts.TotalDays / 30);
                     break;
                 default:
-                    // Math.Abs turns this into 1, so an unknown DatePart returns 1 rather than -1.
-                    returnValue = -1;
-                    break;
+                    // An unknown DatePart returns -1, which no absolute difference can be.
+                    return -1;
             }
             return Math.Abs(returnValue);
         }
@@ -1316,8 +1315,7 @@ namespace Encore.Utilities
         {
             if (!typeof(T).IsEnum)
             {
-                // The parameter name passed does not match this method's signature.
-                throw new Encore.Exception.ArgumentException("T must be an enumerated type", "enumList");
+                throw new Encore.Exception.ArgumentException("T must be an enumerated type", "T");
             }
 
             Dictionary<T, string> ret = new Dictionary<T, string>();

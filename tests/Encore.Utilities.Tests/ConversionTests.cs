@@ -95,7 +95,8 @@ namespace Encore.Utilities.Tests
         [Fact]
         public void EnumDictionaryOfATypeThatIsNoEnumThrowsTheLibrarysArgumentException()
         {
-            Assert.Throws<Encore.Exception.ArgumentException>(() => Utility.ConvertEnumToStringDictionary<int>());
+            var error = Assert.Throws<Encore.Exception.ArgumentException>(() => Utility.ConvertEnumToStringDictionary<int>());
+            Assert.Equal("T", error.ParamName);
         }
     }
 }

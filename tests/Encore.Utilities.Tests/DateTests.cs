@@ -15,7 +15,7 @@ namespace Encore.Utilities.Tests
         }
 
         [Fact]
-        public void DateDiffGivesTheSizeOfTheDifferenceInTheAskedPart()
+        public void DateDiffGivesTheSizeOfTheDifferenceInTheAskedPartOrMinusOneForAnUnknownPart()
         {
             DateTime start = new DateTime(2024, 1, 1);
             DateTime end = new DateTime(2024, 1, 31, 12, 0, 0);
@@ -24,6 +24,7 @@ namespace Encore.Utilities.Tests
             Assert.Equal(732, Utility.DateDiff(Utility.DatePart.Hours, start, end));
             Assert.Equal(30.5 / 30, Utility.DateDiff(Utility.DatePart.Months, start, end));
             Assert.Equal(30.5 / 365.25, Utility.DateDiff(Utility.DatePart.Years, start, end));
+            Assert.Equal(-1, Utility.DateDiff((Utility.DatePart)99, start, end));
         }
 
         [Fact]
