@@ -787,14 +787,16 @@ namespace Encore.Utilities
             MemoryStream originalOld = null;
             MemoryStream thumbNail = null;
             byte[] thumbnailData = null;
+            Image pht = null;
+            Image tmbim = null;
 
             try
             {
                 originalOld = new MemoryStream(photo);
 
-                Image pht = new Bitmap(originalOld);
+                pht = new Bitmap(originalOld);
 
-                Image tmbim = Utility.FixedSize(pht, thumbWidth, thumbHeight, fillcolor);
+                tmbim = Utility.FixedSize(pht, thumbWidth, thumbHeight, fillcolor);
 
                 thumbNail = new MemoryStream();
 
@@ -817,6 +819,16 @@ namespace Encore.Utilities
             }
             finally
             {
+                if (tmbim != null)
+                {
+                    tmbim.Dispose();
+                }
+
+                if (pht != null)
+                {
+                    pht.Dispose();
+                }
+
                 if (thumbNail != null)
                 {
                     thumbNail.Close();
@@ -1112,9 +1124,11 @@ namespace Encore.Utilities
         #region Miscellaneous methods
         public static int GetRandomInt()
         {
-            RNGCryptoServiceProvider rng = new RNGCryptoServiceProvider();
             byte[] randomNumber = new byte[4];
-            rng.GetBytes(randomNumber);
+            using (RNGCryptoServiceProvider rng = new RNGCryptoServiceProvider())
+            {
+                rng.GetBytes(randomNumber);
+            }
             // The top byte is masked with 0x7f to clear the sign bit, so the result is always in
             // 0..int.MaxValue and never negative.
             int chance = ((randomNumber[0] & 0x7f) << 24) |
@@ -1565,7 +1579,7 @@ namespace Encore.Utilities
                     if (char.IsLetterOrDigit(ch))
                         retStr.Append(ch.ToString());
                     else
-                        retStr.AppendFormat("%{0:x}", (int)ch);
+                        retStr.AppendFormat("%{0:x2}", (int)ch);
                 }
             }
             return retStr.ToString();
@@ -1669,13 +1683,11 @@ namespace Encore.Utilities
 
             if (digits > 0)
             {
-                // The value is formatted with the UI culture and then parsed back with the current
-                // culture. If the two cultures use different separators, TryParse can fail and
-                // leave retVal as 0.
+                // The value is formatted and parsed back with the UI culture.
                 string rounded = retVal.ToString("N" + digits.ToString(), System.Threading.Thread.CurrentThread.CurrentUICulture.NumberFormat);
 
                 //Convert back to decimal
-                decimal.TryParse(rounded, out retVal);
+                decimal.TryParse(rounded, NumberStyles.Number, System.Threading.Thread.CurrentThread.CurrentUICulture.NumberFormat, out retVal);
             }
 
             return retVal;

@@ -129,11 +129,10 @@ using System.Text.RegularExpressions;
             // parts.
             string[] dateparts = field.Split(new char[] { '/', '.', '-', ','});
             if (dateparts.Length != 3) return false;
-            // Non-numeric parts make Convert.ToInt32 throw instead of returning false; a blank
-            // part converts to 0 and is then rejected by the range checks.
-            int month = Convert.ToInt32(dateparts[0]);
-            int day = Convert.ToInt32(dateparts[1]);
-            int year = Convert.ToInt32(dateparts[2]);
+            // A non-numeric or blank part fails.
+            int month, day, year;
+            if (!int.TryParse(dateparts[0], out month) || !int.TryParse(dateparts[1], out day) || !int.TryParse(dateparts[2], out year))
+                return false;
             // Year must be within DateTime's range and written with exactly four characters after
             // trimming, so "12/31/20" fails even though 20 is in range.
             if ((year < DateTime.MinValue.Year) || (year > DateTime.MaxValue.Year) || ((dateparts[2].Trim().Length != 4)))
@@ -212,7 +211,7 @@ using System.Text.RegularExpressions;
             {
                 return false;
             }
-            Regex emailPat = new Regex(@"\w+([-+.']\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*");
+            Regex emailPat = new Regex(@"^\w+([-+.']\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*$");
             bool b = emailPat.IsMatch(field);
             return b;
         }

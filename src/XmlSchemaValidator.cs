@@ -16,9 +16,9 @@ namespace Encore.Utilities
     public static class XmlSchemaValidator
     {
         /// <summary>
-        /// Shared static state: concurrent calls to ValidateXml overwrite each other's results, so
-        /// calls must not overlap.
+        /// The results of the ValidateXml call running on this thread.
         /// </summary>
+        [ThreadStatic]
         private static ValidationResults _validationResults;
 
         /// <summary>
@@ -35,9 +35,8 @@ namespace Encore.Utilities
             // Set up validation
             XmlSchemaSet schemaSet = new XmlSchemaSet();
 
-            // Both strings are re-encoded as UTF-8 bytes; a document declaring another encoding is
-            // parsed from these bytes.
-            XmlSchema xmlSchema = XmlSchema.Read(new MemoryStream(Encoding.UTF8.GetBytes(schema.ToString())), ValidationHandler);
+            // Both strings are read as text, so an encoding named in their declaration is ignored.
+            XmlSchema xmlSchema = XmlSchema.Read(new StringReader(schema.ToString()), ValidationHandler);
 
             schemaSet.Add(xmlSchema);
 
@@ -46,7 +45,7 @@ namespace Encore.Utilities
             settings.Schemas = schemaSet;
             settings.ValidationEventHandler += ValidationHandler;
 
-            XmlReader reader = XmlReader.Create(new MemoryStream(Encoding.UTF8.GetBytes(xml.ToString())), settings);
+            XmlReader reader = XmlReader.Create(new StringReader(xml.ToString()), settings);
 
             // Parse the file and display each of the nodes.
             try
@@ -69,8 +68,7 @@ namespace Encore.Utilities
 
 
         /// <summary>
-        /// Appends to the shared results of the current ValidateXml call, so it must only run
-        /// during that call.
+        /// Appends to the results of the ValidateXml call running on this thread.
         /// </summary>
         private static void ValidationHandler(object sender, ValidationEventArgs args)
         {

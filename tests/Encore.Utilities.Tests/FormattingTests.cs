@@ -95,6 +95,9 @@ namespace Encore.Utilities.Tests
         public void TextHelpersTruncateBreakEscapeAndParse()
         {
             Assert.Equal(3.45m, Utility.Truncate(3.4567m, 2));
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-US");
+            Assert.Equal(1234.56m, Utility.Truncate(1234.5678m, 2));
             Assert.Equal("abcd efgh ij", Utility.BreakLongString("abcdefghij", 5));
             Assert.Equal("a%20b%26", Utility.escape("a b&"));
             Assert.Equal(2.10m, Utility.ParseDeviceFirmwareVersion("v2.10b"));

@@ -57,6 +57,8 @@ namespace Encore.Utilities.Tests
             Assert.False(Validator.IsUSDate("12/31/20"));
             Assert.False(Validator.IsUSDate("13/01/2024"));
             Assert.False(Validator.IsUSDate("12/31"));
+            Assert.False(Validator.IsUSDate("ab/01/2024"));
+            Assert.False(Validator.IsUSDate("12//2024"));
         }
 
         [Fact]
@@ -84,6 +86,18 @@ namespace Encore.Utilities.Tests
             ValidationResults results = XmlSchemaValidator.ValidateXml("<order><qty>3</qty></order>", Schema);
             Assert.True(results.IsValid);
             Assert.Equal(0, results.Count);
+            Assert.True(XmlSchemaValidator.ValidateXml("<?xml version=\"1.0\" encoding=\"utf-16\"?><order><qty>3</qty></order>", Schema).IsValid);
+        }
+
+        [Fact]
+        public void ConcurrentCallsKeepTheirOwnResults()
+        {
+            System.Threading.Tasks.Parallel.For(0, 200, i =>
+            {
+                bool valid = i % 2 == 0;
+                ValidationResults results = XmlSchemaValidator.ValidateXml(valid ? "<order><qty>3</qty></order>" : "<order><qty>x</qty></order>", Schema);
+                Assert.Equal(valid, results.IsValid);
+            });
         }
 
         [Fact]
