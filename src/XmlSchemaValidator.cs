@@ -3,7 +3,6 @@
 /// </summary>
 using Microsoft.Practices.EnterpriseLibrary.Validation;
 using System;
-using System.Text;
 using System.IO;
 using System.Xml;
 using System.Xml.Schema;
