@@ -59,8 +59,8 @@ namespace Encore.Utilities
 
             // The smaller of the two ratios is picked so the whole source fits inside Width x
             // Height with its aspect ratio kept. The rest of the area is filled with clearColor.
-            ratioWidth = ((float)Width / (float)sourceWidth);
-            ratioHeight = ((float)Height / (float)sourceHeight);
+            ratioWidth = ((float)Width / sourceWidth);
+            ratioHeight = ((float)Height / sourceHeight);
 
             if (ratioHeight < ratioWidth)
             {
@@ -144,39 +144,39 @@ namespace Encore.Utilities
             {
                 case DatePart.Minutes:
                     // Get Total Minutes in time sheet
-                    returnValue = System.Convert.ToDouble(ts.TotalMinutes);
+                    returnValue = ts.TotalMinutes;
                     break;
                 case DatePart.Seconds:
                     // Get Total Seconds in Time sheet
-                    returnValue = System.Convert.ToDouble(ts.TotalSeconds);
+                    returnValue = ts.TotalSeconds;
                     break;
                 case DatePart.Ticks:
                     // Get Total Ticks in Time sheet
-                    returnValue = System.Convert.ToDouble(ts.Ticks);
+                    returnValue = ts.Ticks;
                     break;
                 case DatePart.Milliseconds:
                     // Get Total Milliseconds in Time sheet
-                    returnValue = System.Convert.ToDouble(ts.TotalMilliseconds);
+                    returnValue = ts.TotalMilliseconds;
                     break;
                 case DatePart.Years:
                     // 1 Year == 365.25 days
-                    returnValue = System.Convert.ToDouble(ts.TotalDays / 365.25);
+                    returnValue = ts.TotalDays / 365.25;
                     break;
                 case DatePart.Quarters:
                     // 1 Year = 365 days so 1 Quarter = (365 / 4) days
-                    returnValue = System.Convert.ToDouble(ts.TotalDays / (365d / 4));
+                    returnValue = ts.TotalDays / (365d / 4);
                     break;
                 case DatePart.Days:
                     // This is pretty straight forwars
-                    returnValue = System.Convert.ToDouble(ts.TotalDays);
+                    returnValue = ts.TotalDays;
                     break;
                 case DatePart.Hours:
                     // 1 Hour is 1/24 of days
-                    returnValue = System.Convert.ToDouble(ts.TotalHours);
+                    returnValue = ts.TotalHours;
                     break;
                 case DatePart.Months:
                     // 1 Month = 30 Days
-                    returnValue = System.Convert.ToDouble(ts.TotalDays / 30);
+                    returnValue = ts.TotalDays / 30;
                     break;
                 default:
                     // An unknown DatePart returns -1, which no absolute difference can be.
