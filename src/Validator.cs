@@ -117,8 +117,8 @@ using System.Text.RegularExpressions;
             {
                 return false;
             }
-            Regex notDigitPat = new Regex("[^a-fA-F0-9]");
-            bool b = notDigitPat.IsMatch(field);
+            Regex notHexPat = new Regex("[^a-fA-F0-9]");
+            bool b = notHexPat.IsMatch(field);
             return !b;
         }
 

@@ -53,9 +53,9 @@ namespace Encore.Utilities
             }
             catch (System.Exception e)
             {
-                ValidationResult _validationResult =
+                ValidationResult validationResult =
                     new ValidationResult(e.Message, null, "XmlSchemaValidationError", "Schema Validation Error", null);
-                _validationResults.AddResult(_validationResult);
+                _validationResults.AddResult(validationResult);
             }
 
             // The reader is closed only on this path; an exception thrown before this point leaves
@@ -71,9 +71,9 @@ namespace Encore.Utilities
         /// </summary>
         private static void ValidationHandler(object sender, ValidationEventArgs args)
         {
-            ValidationResult _validationResult =
+            ValidationResult validationResult =
                 new ValidationResult(args.Message, null, "XmlSchemaValidationError", "Schema Validation Error", null);
-            _validationResults.AddResult(_validationResult);
+            _validationResults.AddResult(validationResult);
         }
     }
 }
