@@ -271,7 +271,7 @@ namespace Encore.Utilities
             try
             {
                 // Only a boxed int is taken directly. Other numeric types go through ToString, so
-                // 3.0 as a double fails and gives 0.
+                // 3.5 as a double fails and gives 0, while 3.0 reads as "3".
                 if (obj is int)
                 {
                     value = (int)obj;
